@@ -125,7 +125,7 @@ public class SoapMoreGames : MonoBehaviour
 					if(diffNew > diffOld)
 					{
 						Debug.Log("Stay with the former Size, good enough");
-						break;
+						continue;
 					}
 					
 					oldWidth = newWidth;

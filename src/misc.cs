@@ -34,3 +34,30 @@ public enum iPhoneScreenOrientation
 	Portrait = 2,
 	Landscape = 3
 } 
+
+public class iPhoneInput
+{
+	public static int touchCount
+	{
+		get { return UnityEngine.Input.touchCount; }
+	}
+	
+	public static iPhoneTouch GetTouch(int index)
+	{
+		UnityEngine.Touch touch = UnityEngine.Input.GetTouch(index);
+		iPhoneTouch iTouch = new iPhoneTouch();
+		iTouch.fingerId = touch.fingerId;
+		iTouch.position = touch.position;
+		iTouch.positionDelta = touch.deltaPosition;
+		iTouch.timeDelta = touch.deltaTime;
+		iTouch.tapCount = touch.tapCount;
+		// iPhoneTouchPhase counts from 1, TouchPhase from 0.
+		iTouch.phase = (iPhoneTouchPhase)((int)touch.phase + 1);
+		return iTouch;
+	}
+}
+
+public class iPhoneSettings
+{
+	public static bool screenCanDarken = true;
+}
