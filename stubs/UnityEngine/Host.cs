@@ -20,6 +20,8 @@ namespace UnityEngine
 		static Queue<Touch[]> s_input = new Queue<Touch[]>();
 		static Dictionary<string, Type> s_types = new Dictionary<string, Type>();
 		static Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
+		// The clock in double, so that a due time a whole number of frames away falls on its frame.
+		internal static double s_clock;
 		internal static bool s_building;
 		internal static string s_pendingLoad;
 		internal static List<Object> s_destroys = new List<Object>();
@@ -30,17 +32,17 @@ namespace UnityEngine
 		{
 			public MonoBehaviour target;
 			public string method;
-			public float due, repeat;
+			public double due, repeat;
 		}
 
 		internal class Routine
 		{
 			public MonoBehaviour target;
 			public IEnumerator routine;
-			public float until;
+			public double until;
 			public int frame;
 
-			public bool ready { get { return frame != Time.frameCount && Time.time >= until; } }
+			public bool ready { get { return frame != Time.frameCount && s_clock + 1e-6 >= until; } }
 
 			public bool step()
 			{
@@ -55,7 +57,7 @@ namespace UnityEngine
 					return false;
 				}
 				WaitForSeconds wait = routine.Current as WaitForSeconds;
-				until = wait != null ? Time.time + wait.seconds : 0;
+				until = wait != null ? s_clock + wait.seconds : 0;
 				return true;
 			}
 		}
@@ -75,6 +77,7 @@ namespace UnityEngine
 			log.Clear();
 			scene = s_pendingLoad = null;
 			Time.time = Time.deltaTime = 0;
+			s_clock = 0;
 			Time.timeScale = 1;
 			Time.frameCount = 0;
 			Screen.width = 480;
@@ -147,7 +150,8 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.deltaTime = frameTime * Time.timeScale;
-			Time.time += Time.deltaTime;
+			s_clock += 0.02 * Time.timeScale;
+			Time.time = (float)s_clock;
 			Input.touches = s_input.Count > 0 ? s_input.Dequeue() : new Touch[0];
 			awakeAll();
 			foreach (MonoBehaviour b in behaviours())
@@ -164,7 +168,7 @@ namespace UnityEngine
 			each("Update");
 			foreach (Invocation i in s_invokes.ToArray())
 			{
-				if (!s_invokes.Contains(i) || i.due > Time.time || !i.target.live) continue;
+				if (!s_invokes.Contains(i) || i.due > s_clock + 1e-6 || !i.target.live) continue;
 				if (i.repeat > 0) i.due += i.repeat;
 				else s_invokes.Remove(i);
 				call(i.target, i.method, null);

@@ -223,7 +223,7 @@ namespace UnityEngine
 
 		public void InvokeRepeating(string method, float time, float repeatRate)
 		{
-			Host.s_invokes.Add(new Host.Invocation { target = this, method = method, due = Time.time + time, repeat = repeatRate });
+			Host.s_invokes.Add(new Host.Invocation { target = this, method = method, due = Host.s_clock + time, repeat = repeatRate });
 		}
 
 		public void CancelInvoke() { Host.s_invokes.RemoveAll(i => i.target == this); }

@@ -15,13 +15,11 @@ public abstract class GameTest
 	{
 		Host.Reset();
 		Host.output = line => { };
+		Random.seed = 7;
 		PlayerPrefs.path = Path.GetTempFileName();
 		new Level().Init();
 		AudioManager.soundEnabled = true;
 		Island.reset();
-		Waypoint.reset();
-		Tree.reset();
-		Hut.DestroyAll();
 		SoapMoreGames.texture = null;
 		SoapMoreGames.rectangles = null;
 		Scenes.Register();
@@ -38,6 +36,41 @@ public abstract class GameTest
 	{
 		Vector3 p = GameObject.Find(name).transform.position;
 		Host.Tap(new Vector2(Screen.width / 2f + p.x * Screen.height / 320f, Screen.height / 2f + p.y * Screen.height / 320f));
+	}
+
+	protected static GameManager game { get { return GameManager.Instance; } }
+	protected static Lavaball ball { get { return GameManager.Instance.player; } }
+
+	/// <summary>Opens a level as level select does and taps its intro away.</summary>
+	protected static void play(int level, string difficulty = null)
+	{
+		Level.Instance().currentLevel = level;
+		Level.Instance().difficulty = difficulty;
+		// What GameManager clears when its scene is left.
+		Waypoint.reset();
+		Tree.reset();
+		Hut.DestroyAll();
+		load(((LevelData)Level.Instance().levelData[level]).levelName);
+		tap("GUIIntroPanel");
+	}
+
+	/// <summary>Puts the ball on the object, as steering it there would, and lets the contact happen.</summary>
+	protected static void roll(GameObject target)
+	{
+		ball.transform.position = target.transform.position;
+		Host.Frame();
+	}
+
+	protected static GameObject[] named(string name)
+	{
+		return Host.objects.Where(go => go.name == name && go.collider != null).ToArray();
+	}
+
+	/// <summary>A person with nobody else close enough to burn with it.</summary>
+	protected static GameObject alone()
+	{
+		GameObject[] people = named(Constants.PERSON);
+		return people.First(p => people.Count(q => (q.transform.position - p.transform.position).sqrMagnitude < 2) == 1);
 	}
 
 	protected static bool visible(string name)
