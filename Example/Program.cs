@@ -17,7 +17,11 @@ public static class Program
 		// As a phone on a wireless network, so the sound scene opens the more-games overlay.
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Scenes.Register();
-		Host.Load(args.Length > 0 ? args[0] : "01_Audio");
+		string first = args.Length > 0 ? args[0] : "01_Audio";
+		// A level opened first plays its own data, as if chosen on level select.
+		for (int i = 0; i < Level.Instance().levelData.Count; i++)
+			if (((LevelData)Level.Instance().levelData[i]).levelName == first) Level.Instance().currentLevel = i;
+		Host.Load(first);
 		Host.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null)
