@@ -162,7 +162,6 @@ namespace UnityEngine
 		public static int seed { set { s_random = new System.Random(value); } }
 		public static float value { get { return (float)s_random.NextDouble(); } }
 		public static int Range(int min, int max) { return max > min ? s_random.Next(min, max) : min; }
-		public static float Range(float min, float max) { return min + value * (max - min); }
 		public static int RandomRange(int min, int max) { return Range(min, max); }
 	}
 }

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -67,8 +66,6 @@ namespace UnityEngine
 		internal List<Component> m_components = new List<Component>();
 		bool m_active = true;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -77,7 +74,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)m_components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
