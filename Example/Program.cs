@@ -34,7 +34,7 @@ public static class Program
 			}
 			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
 			{
-				Console.WriteLine("Usage: tap NAME | touch X Y | swipe DX | tilt X Y | mouse X Y | wait SECONDS | show");
+				Console.WriteLine("Usage: tap NAME | touch X Y | swipe DX [X Y] | tilt X Y | mouse X Y | wait SECONDS | show");
 			}
 		}
 	}
@@ -58,9 +58,9 @@ public static class Program
 				Host.Tap(new Vector2(number(words[1]), number(words[2])));
 				break;
 			case "swipe":
-				// From low on the screen, clear of what a tap would pick, over ten frames.
+				// From the point given, else low on the screen, clear of what a tap would pick, over ten frames.
 				float dx = number(words[1]) / 10;
-				Vector2 at = new Vector2(Screen.width / 2f - dx * 5, Screen.height / 5f);
+				Vector2 at = words.Length > 3 ? new Vector2(number(words[2]), number(words[3])) : new Vector2(Screen.width / 2f - dx * 5, Screen.height / 5f);
 				Host.Touch(new Touch { position = at, phase = TouchPhase.Began });
 				for (int i = 1; i <= 10; i++)
 					Host.Touch(new Touch { position = new Vector2(at.x + dx * i, at.y), deltaPosition = new Vector2(dx, 0), phase = i < 10 ? TouchPhase.Moved : TouchPhase.Ended });
