@@ -78,20 +78,20 @@ public class FollowerSprite
 		{
 			m_dz=-m_dz;
 		}
-		
-		speed=(Random.value*speed)+speed;
 	}
 	
 	// Use this for initialization	
 	public void AddSprite(int a_position)
 	{		
+		// The caller sets speed after construction; each follower varies it by up to double.
+		speed=(Random.value*speed)+speed;
 		if(m_waypoints.Count<=0)
 		{
 			return;
 		}
 	
 		
-		m_waypoint=Random.RandomRange(0,m_waypoints.Count-1);
+		m_waypoint=Random.RandomRange(0,m_waypoints.Count);
 		
 		Waypoint wp=(Waypoint)m_waypoints[m_waypoint];
 		

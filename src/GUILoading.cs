@@ -26,7 +26,7 @@ public class GUILoading : MonoBehaviour {
 	
 	public void HideLoading() {
 		thisObj.Visible = false;
-		thisObj.AnimateTo(0.5f, null, null, null, "Location", new Vector2(170, 500), "Rotation", 0f, Ani.AnimationEasingType.CubicEasing);
+		thisObj.AnimateTo(0.5f, null, null, null, "Location", new Vector2(170, 500), "Rotation", 0f, "easing", Ani.AnimationEasingType.CubicEasing);
 		thisObj.StartAnimation(Ani.Animate.Loop);
 	}
 }

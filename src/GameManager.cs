@@ -294,6 +294,10 @@ public class GameManager : MonoBehaviour
 		player.gameObject.active = true;
 		m_timer = Time.time;
 		InvokeRepeating("updateTimer",0.0f,1.0f);
+		if (m_timeSprite == null && m_levelData.timeBonusRepeat > 0)
+		{
+			CreateTimeSprite();
+		}
 	}
 	
 	void CreateWaterSprites()
@@ -406,8 +410,8 @@ public class GameManager : MonoBehaviour
 				m_unbelieverSprite.setFlamer();
 				unbelieversKilled ++;
 				updateDisplay();
-				//Create a new unbeliever
-				if (( peopleDisplayCreated < unbelieversTarget))
+				//Create a new unbeliever; peopleDisplayCreated also counts the followers made at the start
+				if (( peopleDisplayCreated - Math.Min(peopleDisplayMax, followersTarget) < unbelieversTarget))
 				{
 					CreateUnbelieverSprite();
 				}
@@ -476,6 +480,7 @@ public class GameManager : MonoBehaviour
 			m_bowlingReset = false;
 			Debug.Log ("Reset");
 			player.reset();
+			updateDisplay();
 		}
 	}
 	
@@ -691,7 +696,7 @@ public class GameManager : MonoBehaviour
 		}
 		gameObject.BroadcastMessage("onPause",null,SendMessageOptions.DontRequireReceiver);
 		m_pausedTime = Time.time;
-		CancelInvoke();
+		CancelInvoke("updateTimer");
 		player.pause();
 		m_followCamera.pause();
 		pause = true;

@@ -99,9 +99,9 @@ public class LevelSelectManager : MonoBehaviour {
 			
 			Ray ray = m_camera.ScreenPointToRay(touch.position);
 			
-        	// A tap only counts while the swipe is slow (force below about 4.5), so a swipe is not
-        	// read as choosing an island.
-        	if (Physics.Raycast(ray, out m_hit, 1000) && (m_swipeForce * m_swipeForce) < 20.0f)
+        	// A tap counts when the finger lifts, and only while the swipe is slow (force below about
+        	// 4.5), so a swipe is not read as choosing an island.
+        	if (touch.phase == iPhoneTouchPhase.Ended && Physics.Raycast(ray, out m_hit, 1000) && (m_swipeForce * m_swipeForce) < 20.0f)
 			{
 				HandleTap(m_hit.collider.gameObject);
 			}

@@ -21,8 +21,8 @@ public class SkittleCamera : MonoBehaviour {
 		//this is how we can correct the camera positioning when it starts out of place...this
 		//corrects it with the rotation of the cannonball launcher with regard to the camera...this ensures
 		// a smooth intitial transition
-		currentRotation = Quaternion.Euler(0, 0, transform.eulerAngles.y);
-		// Steps back along the camera's own heading; the y euler angle is fed in as a z rotation.
+		currentRotation = Quaternion.Euler(0, transform.eulerAngles.y, 0);
+		// Steps back along the camera's own heading.
 		position -= currentRotation * Vector3.forward * distance;
 		position.y += height;
 		

@@ -260,7 +260,7 @@ public class SoapMoreGames : MonoBehaviour
 	
 			if (node.texCloseButton != null) {
 				float btn_width = widthCloseButton;
-				float btn_height = btn_width * texCloseButton.width / texCloseButton.height;
+				float btn_height = btn_width * texCloseButton.height / texCloseButton.width;
 				Rect btn_rect = new Rect (node.posCloseButton.x - btn_width / 2f, node.posCloseButton.y - btn_height / 2f, btn_width, btn_height);
 				if (GUI.Button (btn_rect, node.texCloseButton, _guiStyle)) {
 					_renderResult = true;

@@ -65,7 +65,7 @@ public class UnbelieverSprite
             return;
         }
 
-        m_waypoint = (int)Random.RandomRange(0, m_waypoints.Count - 1);
+        m_waypoint = (int)Random.RandomRange(0, m_waypoints.Count);
 
         Waypoint waypoint = (Waypoint)m_waypoints[m_waypoint];
 
@@ -89,12 +89,14 @@ public class UnbelieverSprite
         this.gameObjectShadow.transform.rotation = rotation;
 
         // setup shadow stuff
-        this.spriteShadow = this.spriteManager.AddSprite(this.gameObject, 1.3f, 2.27f, 1, 391, 20, 40, true);
+        this.spriteShadow = this.spriteManager.AddSprite(this.gameObjectShadow, 1.3f, 2.27f, 1, 391, 20, 40, true);
 
         this.spriteShadow.SetDrawLayer(0);
 
         position.y = y + .002f;
         rotation = Quaternion.Euler(new Vector3(270, 0, 0));
+        this.gameObjectShadow.transform.position = position;
+        this.gameObjectShadow.transform.rotation = rotation;
 
         this.direction = Random.value * 360;
 
@@ -181,6 +183,7 @@ public class UnbelieverSprite
         this.sprite.AddAnimation(this.spriteAnimation_NW);
     	this.sprite.AddAnimation(this.spriteAnimation_Fire);        
 
+        m_positionGameObject = this.gameObject.transform.position;
         setDirectionAnimation(target.transform.position);
 
         m_isAdded = true;
@@ -248,7 +251,7 @@ public class UnbelieverSprite
                     setDirectionAnimation(target.transform.position);
                 }
 	
-                m_direction = new Vector3(m_positionTarget.x - m_positionGameObject.x, m_positionGameObject.y, m_positionTarget.z - m_positionGameObject.z);
+                m_direction = new Vector3(m_positionTarget.x - m_positionGameObject.x, 0, m_positionTarget.z - m_positionGameObject.z);
                 m_direction = m_direction.normalized * speed;
 	
                 m_position = m_positionGameObject;
@@ -257,6 +260,7 @@ public class UnbelieverSprite
                 m_position.y = m_positionGameObject.y;
 	
                 gameObject.transform.position = m_position;
+                gameObjectShadow.transform.position = new Vector3(m_position.x, gameObjectShadow.transform.position.y, m_position.z);
 			}
 		}
 
@@ -325,7 +329,7 @@ public class UnbelieverSprite
         this.direction = Mathf.Atan2(x, y) * Mathf.Rad2Deg;
 
         int nDirection = (int)(this.direction - (int)this.camera.transform.eulerAngles.y);
-        if (nDirection < 0)
+        while (nDirection < 0)
         {
             nDirection += 360;
         }

@@ -26,6 +26,10 @@ public class Waypoint : MonoBehaviour
 		for (var i = 0; i < connections.Length; i++)
 		{
 			Waypoint waypoint = connections[i];
+			if (waypoint == null)
+			{
+				continue;
+			}
 		
 			Gizmos.DrawLine(transform.position, waypoint.transform.position);
 		}

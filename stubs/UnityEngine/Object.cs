@@ -223,6 +223,7 @@ namespace UnityEngine
 		}
 
 		public void CancelInvoke() { Host.s_invokes.RemoveAll(i => i.target == this); }
+		public void CancelInvoke(string method) { Host.s_invokes.RemoveAll(i => i.target == this && i.method == method); }
 
 		public void StartCoroutine(IEnumerator routine)
 		{

@@ -43,6 +43,17 @@ public class LevelTests : GameTest
 	public void BurningPeopleAndHutsMeetsTargetsAndSavesTheTime()
 	{
 		play(0);
+		// People walk at the level's speed, their shadows on the ground beneath them.
+		GameObject walker = named(Constants.PERSON)[0];
+		Vector3 from = walker.transform.position;
+		Host.Frame();
+		Host.Frame();
+		Vector3 step = walker.transform.position - from;
+		Assert.Equal(0.05f, new Vector3(step.x, 0, step.z).magnitude, 4);
+		GameObject shadow = Host.objects.First(go => go.name == "Shadow" && go.transform.position.x == walker.transform.position.x && go.transform.position.z == walker.transform.position.z);
+		Assert.True(shadow.transform.position.y < walker.transform.position.y);
+		Assert.Contains(game.spriteManagerDynamic.sprites, sprite => sprite.client == shadow);
+
 		Input.acceleration = new Vector3(1, 0, 0);
 		Host.Run(0.5f);
 		Assert.True(ball.transform.position.x > 0.3f);
@@ -80,11 +91,13 @@ public class LevelTests : GameTest
 	[Fact]
 	public void MoreUnbelieversComeAsOthersBurn()
 	{
+		// Followers on the island don't count against the unbelievers still to come.
+		((LevelData)Level.Instance().levelData[3]).followersTarget = 4;
 		play(3);
-		Assert.Equal(16, named(Constants.PERSON).Length);
+		Assert.Equal(20, named(Constants.PERSON).Length);
 		game.HandlePersonCollision(named(Constants.PERSON)[0]);
 		Host.Run(0.1f);
-		Assert.Equal(17, named(Constants.PERSON).Length);
+		Assert.Equal(21, named(Constants.PERSON).Length);
 	}
 
 	[Fact]
@@ -123,10 +136,12 @@ public class LevelTests : GameTest
 	public void SurvivalOutlastingTheClockWins()
 	{
 		play(1);
-		ball.transform.position = new Vector3(10, 0.5f, 10);
-		Host.Run(10);
-		ball.transform.position = new Vector3(-10, 0.5f, -10);
-		Host.Run(11.5f);
+		// Away from the followers, corner to corner, as they close in.
+		foreach (float corner in new float[] { 10, -10, 10, -10 })
+		{
+			ball.transform.position = new Vector3(corner, 0.5f, corner);
+			Host.Run(5.4f);
+		}
 		Assert.Equal(0, game.followersKilled);
 		Assert.True(visible("GUIWellDone"));
 	}
@@ -144,6 +159,10 @@ public class LevelTests : GameTest
 		bowl(5);
 		Assert.Equal(5, game.moaiKilled);
 		Assert.StartsWith("STATUES 05/05", text("TextStats"));
+		// A pause while the roll is judged holds the judgement back; resume lets it come.
+		tap("GUIPause");
+		Host.Run(1);
+		tap("GUIResume");
 		Host.Run(4.9f);
 		Assert.False(visible("GUIWellDone"));
 		Host.Run(0.2f);
@@ -157,6 +176,7 @@ public class LevelTests : GameTest
 		bowl(2);
 		Host.Run(5.1f);
 		Assert.Equal(1, game.moaiAttempt);
+		Assert.StartsWith("STATUES 02/05\nATTEMPTS 02/02", text("TextStats"));
 		Assert.Equal(((LevelData)Level.Instance().levelData[2]).startPosition, ball.transform.position);
 		Assert.False(ball.isDead);
 		roll(named("Moai")[0]);
@@ -186,7 +206,19 @@ public class LevelTests : GameTest
 		Assert.Equal("125", text("TextTimer"));
 		Assert.True(logged("Playing sound time"));
 		Assert.Empty(named(Constants.TIME));
+		// A pause while the next pickup is due holds it back; resume lets it come.
+		ball.transform.position = new Vector3(0, 0.5f, 0);
+		tap("GUIPause");
+		Host.Run(1);
+		tap("GUIResume");
 		Host.Run(10.1f);
+		Assert.Single(named(Constants.TIME));
+
+		// Game over after a pickup, then retry: the pickups come back with the level.
+		roll(named(Constants.TIME)[0]);
+		roll(named(Constants.WATER)[0]);
+		Host.Run(0.04f);
+		tap("GUITapRetry");
 		Assert.Single(named(Constants.TIME));
 	}
 

@@ -121,13 +121,17 @@ public class MenuTests : GameTest
 		Vector3 facing = Camera.main.WorldToScreenPoint(GameObject.Find("Island1").transform.position);
 		Assert.Equal(Screen.width / 2f, facing.x, 0);
 
+		// A swipe that begins on an unlocked island turns the view and opens nothing.
 		Quaternion before = Camera.main.transform.rotation;
-		Host.Touch(new Touch { position = new Vector2(100, 40), phase = TouchPhase.Began });
-		for (int i = 0; i < 5; i++) Host.Touch(new Touch { position = new Vector2(100, 40), deltaPosition = new Vector2(80, 0), phase = TouchPhase.Moved });
+		Host.Touch(new Touch { position = facing, phase = TouchPhase.Began });
+		for (int i = 0; i < 5; i++) Host.Touch(new Touch { position = facing, deltaPosition = new Vector2(80, 0), phase = TouchPhase.Moved });
+		Host.Touch(new Touch { position = facing, phase = TouchPhase.Ended });
 		Host.Run(0.3f);
 		Assert.NotEqual(before, Camera.main.transform.rotation);
+		Assert.Equal("03_LevelSelect", Host.scene);
 
 		tapIsland(1);
+		Host.Frame();
 		Assert.Equal(1, Level.Instance().currentLevel);
 		Assert.Equal("05_loader", Host.scene);
 		Assert.Equal("04_Level2", LoadScreenManager.nextLevel);
