@@ -4,7 +4,7 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-	static void burnAll(int level)
+	static void burnAll()
 	{
 		foreach (GameObject person in named(Constants.PERSON)) roll(person);
 		foreach (GameObject hut in named(Constants.BUILDING)) roll(hut);
@@ -70,7 +70,7 @@ public class LevelTests : GameTest
 		Assert.NotEqual(Vector3.zero, person.rigidbody.velocity);
 
 		Host.Run(10);
-		burnAll(0);
+		burnAll();
 		Assert.Equal(3, game.buildingsDestroyed);
 		Assert.True(visible("GUIWellDone") && visible("GUITapContinue"));
 		Assert.False(visible("GUIPause"));
@@ -107,13 +107,13 @@ public class LevelTests : GameTest
 		new Level().Init();
 		play(0);
 		Host.Run(8);
-		burnAll(0);
+		burnAll();
 		Assert.Equal("\nTIME TAKEN 008.00", text("TextGameOver"));
 		Assert.Equal(5, PlayerPrefs.GetFloat("islandTime0"));
 
 		play(0);
 		Host.Run(3);
-		burnAll(0);
+		burnAll();
 		Assert.Equal("\nTIME TAKEN 003.00\nNEW RECORD!!!!", text("TextGameOver"));
 		Assert.Equal(3, PlayerPrefs.GetFloat("islandTime0"));
 	}
