@@ -503,7 +503,7 @@ public class GameManager : MonoBehaviour
 		updateTimer();
 		
 		// The next pickup appears after the level's bonus interval.
-		Invoke("CreateTimeSprite", (float)m_levelData.timeBonusRepeat);
+		Invoke("CreateTimeSprite", m_levelData.timeBonusRepeat);
 		
 	}
 	

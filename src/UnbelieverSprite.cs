@@ -65,7 +65,7 @@ public class UnbelieverSprite
             return;
         }
 
-        m_waypoint = (int)Random.RandomRange(0, m_waypoints.Count);
+        m_waypoint = Random.RandomRange(0, m_waypoints.Count);
 
         Waypoint waypoint = (Waypoint)m_waypoints[m_waypoint];
 
