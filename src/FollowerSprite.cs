@@ -251,7 +251,7 @@ public class FollowerSprite
 			// each in -1..1. y is zeroed so that normalising keeps the step horizontal.
 			m_direction=new Vector3((target.transform.position.x+m_dx)-gameObject.transform.position.x,
 			                        0,
-			                        (target.transform.position.z+m_dz)+-gameObject.transform.position.z);
+			                        (target.transform.position.z+m_dz)-gameObject.transform.position.z);
 			// The step is speed units per Update, not scaled by frame time.
 			m_direction=m_direction.normalized*speed;
 			
@@ -347,81 +347,81 @@ public class FollowerSprite
 
 		switch(dDirection)
 		{
-				case 0:
+				case N:
 				{					
 					// m_state starts at -1, so the first call always plays an animation. Later
 					// calls skip PlayAnim when the sector hasn't changed, so the walk cycle isn't
 					// restarted every frame.
-					if(m_state==0) return;
+					if(m_state==N) return;
 					
 					sprite.PlayAnim("Walk_N");
-					m_state=0;
+					m_state=N;
 					break;
 				}
 				
-				case 1:
+				case NE:
 				{
 				 
-					if(m_state==1) return;
+					if(m_state==NE) return;
 					
 					sprite.PlayAnim("Walk_NE");
-					m_state=1;
+					m_state=NE;
 					
 					
 					break;
 				}
 				
-				case 2:
+				case E:
 				{
-					if(m_state==2) return;
+					if(m_state==E) return;
 					
 					sprite.PlayAnim("Walk_E");
-					m_state=2;
+					m_state=E;
 					break;
 				}
 				
-				case 3:
+				case SE:
 				{
-					if(m_state==3) return;
+					if(m_state==SE) return;
 					
 					sprite.PlayAnim("Walk_SE");
-					m_state=3;
+					m_state=SE;
 					break;
 				}
 				
-				case 4:
+				case S:
 				{
-					if(m_state==4) return;
+					if(m_state==S) return;
 					
 					sprite.PlayAnim("Walk_S");
-					m_state=4;
+					m_state=S;
 					break;
 				}
 				
-				case 5:
+				case SW:
 				{
-					if(m_state==5) return;
+					if(m_state==SW) return;
 					
 					sprite.PlayAnim("Walk_SW");
-					m_state=5;
+					m_state=SW;
 					break;
 				}
 				
-				case 6:
+				case W:
 				{
-					if(m_state==6) return;
+					if(m_state==W) return;
 					
 					sprite.PlayAnim("Walk_W");
-					m_state=6;
+					m_state=W;
 					break;
 				}
 				
-				case 7:
+				case NW:
 				{
-					if(m_state==7) return;
+					if(m_state==NW) return;
 					
 					sprite.PlayAnim("Walk_NW");
-					m_state=7;
+					m_state=NW;
 					break;
 				}
 				
