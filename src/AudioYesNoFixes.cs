@@ -9,9 +9,9 @@ public class AudioYesNoFixes : MonoBehaviour {
 		
 		// Widens the background by 4 pixels' worth on each axis, added on top of the aspect-ratio
 		// factor, so scaling never leaves a gap at the screen edge.
-		float m_delta = 4.0f;
-		float x = UiFix.getAR_x() + m_delta / Screen.width;
-		background.transform.localScale = new Vector3 (x, 1 + m_delta / Screen.height, 1.0f);
+		float inset = 4.0f;
+		float x = UiFix.getAR_x() + inset / Screen.width;
+		background.transform.localScale = new Vector3 (x, 1 + inset / Screen.height, 1.0f);
 		
 		//More Games
 		if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork

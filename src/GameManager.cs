@@ -271,9 +271,9 @@ public class GameManager : MonoBehaviour
 		unbelieversKilled = 0;
 		followersKilled = 0;
 		buildingsDestroyed = 0;
-		float m_delta = 4.0f;
-		float x = UiFix.getAR_x() + m_delta / Screen.width;
-		background.transform.localScale = new Vector3 (x, 1 + m_delta / Screen.height, 1.0f);
+		float inset = 4.0f;
+		float x = UiFix.getAR_x() + inset / Screen.width;
+		background.transform.localScale = new Vector3 (x, 1 + inset / Screen.height, 1.0f);
 		
 		
 		Transform pause_transform = GameObject.Find( "GUIPause" ).transform;
