@@ -106,7 +106,7 @@ public class FollowerSprite
 		Vector3 pos = new Vector3(x,y,z);
 		Quaternion rot = Quaternion.Euler(new Vector3(0,0,0));
 			
-		gameObject = new GameObject("Person");
+		gameObject = new GameObject(Constants.PERSON);
 		gameObject.transform.position = pos ;
 		gameObject.transform.rotation = rot;
 		

@@ -80,11 +80,11 @@ public class UnbelieverSprite
         Vector3 position = new Vector3(x, y, z);
         Quaternion rotation = Quaternion.Euler(new Vector3(0, 0, 0));
 
-        this.gameObject = new GameObject("Person");
+        this.gameObject = new GameObject(Constants.PERSON);
         this.gameObject.transform.position = position;
         this.gameObject.transform.rotation = rotation;
 
-        this.gameObjectShadow = new GameObject("Shadow");
+        this.gameObjectShadow = new GameObject(Constants.SHADOW);
         this.gameObjectShadow.transform.position = position;
         this.gameObjectShadow.transform.rotation = rotation;
 

@@ -14,7 +14,7 @@ public class Water {
     public Sprite AddSprite(float x, float y, float z, float size)
     {
 		Vector3 position = new Vector3(x, y, z);
-		m_gameObject = new GameObject("water");
+		m_gameObject = new GameObject(Constants.WATER);
 		m_gameObject.transform.position = position;
 		
 		m_sprite = this.spriteManager.AddSprite (m_gameObject, size, size, 361, 510, 148, 148, false);	
